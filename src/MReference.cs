@@ -22,7 +22,7 @@ namespace December
         {
             return Address.GetHashCode();
         }
-        public string Serialize() => $"(r){ToString()}";
+        public string Serialize() => $"(r){Address}";
         public override string ToString()
         {
             return $"(全局变量)({Address})";

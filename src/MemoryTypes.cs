@@ -366,12 +366,11 @@ namespace December
 
         public string Serialize()
         {
-            return "(l)" + ToString();
+            return "(l)" + Address;
         }
 
         /// <summary>
-        /// Takes only the address digits. The text Serialize writes fails Int32.Parse with a
-        /// FormatException.
+        /// Takes only the address digits that Serialize writes after its "(l)" tag.
         /// </summary>
         public static MLocalReference Deserialize(string data)
         {

@@ -143,14 +143,14 @@ namespace December {
         }
 
         /// <summary>
-        /// The raw product is scaled twice, so it overflows once the product of the two values
-        /// passes about 92233; the sign then picks which bound to saturate to.
+        /// The raw product is scaled back in decimal, so it overflows only once the result leaves
+        /// long's range; the sign then picks which bound to saturate to.
         /// </summary>
         public static Number64 operator *(Number64 A, Number64 B)
         {
             try
             {
-                return new Number64(checked(A.InternalData * B.InternalData) / FixedRate);
+                return new Number64(checked((long)((decimal)A.InternalData * B.InternalData / FixedRate)));
             }
             catch (OverflowException)
             {
@@ -163,14 +163,14 @@ namespace December {
         }
         
         /// <summary>
-        /// Dividing by zero yields zero instead of throwing; a dividend magnitude above about
-        /// 922337203685 overflows on scaling and saturates.
+        /// Dividing by zero yields zero instead of throwing; a quotient outside long's range
+        /// saturates.
         /// </summary>
         public static Number64 operator /(Number64 A, Number64 B)
         {
             try
             {
-                return new Number64(checked(A.InternalData * FixedRate) / B.InternalData);
+                return new Number64(checked((long)((decimal)A.InternalData * FixedRate / B.InternalData)));
             }
             catch (DivideByZeroException)
             {
@@ -311,9 +311,7 @@ namespace December {
         }
         public static Number64 Sign(Number64 A)
         {
-            // Raw sign of -1, 0 or 1 lands on the internal value, so the result is ±0.0000001
-            // rather than ±1.
-            return new Number64(Math.Sign(A.InternalData));
+            return Math.Sign(A.InternalData);
         }
         public static Number64 Floor(Number64 A)
         {
@@ -488,9 +486,8 @@ namespace December {
         public static Number64 Deserialize(string data) => Parse(data);
         public IMemory Clone() => new Number64(InternalData);
         /// <summary>
-        /// The difference is truncated to an int, so values less than 1 apart compare as equal and
-        /// differences beyond int range wrap.
+        /// Compares the values themselves; any other type is compared through its AsNumber.
         /// </summary>
-        public int CompareTo(IMemory m) => (m is Number64 n) ? (int)(this - n) : (int)(this - m.AsNumber);
+        public int CompareTo(IMemory m) => InternalData.CompareTo(m.AsNumber.InternalData);
     }
 }
