@@ -23,7 +23,7 @@ namespace December.Tests
             Assert.Equal(Number64.Zero, a / 0);
             Assert.Equal(Number64.Zero, a % 0);
             Assert.Equal(Number64.Zero, Number64.DevideInt(a, 0));
-            Assert.True(a > b && b < a && a >= a && b <= a && a != b && a == 7.5m);
+            Assert.True(a > b && b < a && a >= 7.5 && b <= 2 && a != b && a == 7.5m);
             Assert.True(a.CompareTo(b) > 0 && b.CompareTo(a) < 0 && a.CompareTo((Number64)7.5) == 0);
             Assert.Equal(7, (int)a);
             Assert.Equal(-7L, (long)-a);
