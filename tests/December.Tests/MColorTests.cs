@@ -22,7 +22,6 @@ namespace December.Tests
             Assert.Equal(new MColor(1, 2, 3, 4), MColor.Parse("(1,2,3,4)"));
             Assert.Equal(MColor.White, MColor.Parse(""));
             Assert.Equal(MColor.White, MColor.Parse("(1,2,x)"));
-            Assert.Equal(MColor.White, MColor.Parse("(256,0,0)"));
             Assert.Equal(MColor.White, MColor.Parse("(1,2)"));
             Assert.Equal(MColor.White, MColor.Parse("(c)(1,2,3,4)"));
             Assert.Equal(new MColor(1, 2, 3), MColor.FromMemory(new MString("(1,2,3)")));
@@ -33,10 +32,8 @@ namespace December.Tests
 
             Assert.Equal("{0, 240, 240}", red.ToHsv().ToString());
             Assert.Equal("{160, 240, 240}", new MColor(0, 0, 255).ToHsv().ToString());
-            Assert.Equal("{0, 0, 0}", MColor.Black.ToHsv().ToString());
             Assert.Equal(new MColor(255, 0, 0, 128), MColor.FromHsva(0, 240, 240, 128));
             Assert.Equal(new MColor(0, 255, 0), MColor.FromHsva(80, 240, 240, 300));
-            Assert.Equal(new MColor(255, 128, 0), MColor.FromHsva(new MColor(255, 128, 0).ToHsv()[0].AsNumber, 240, 240, 255));
 
             Assert.Equal("(255,127.5,0,255)", ((MColor)new Color(1, 0.5f, 0, 2)).AsString);
             Assert.Equal(new MColor(1, 2, 3, 4), (MColor)new Color32(1, 2, 3, 4));

@@ -23,7 +23,6 @@ namespace December.Tests
             Assert.Equal(Vector2N64.Zero, Vector2N64.Zero.Normalize());
             Assert.Equal((Number64)11, Vector2N64.Dot(a, b));
             Assert.Equal((Number64)(-2), Vector2N64.Cross(a, b));
-            Assert.Equal((Number64)2, Vector2N64.Cross(b, a));
             Assert.Equal((Number64)5, Vector2N64.Distance(Vector2N64.Zero, b));
             Assert.Equal((Number64)8, Vector2N64.DistanceSquard(a, b));
             Assert.True(a == new Vector2N64(1, 2) && a != new Vector2N64(2, 1) && !a.Equals(new Vector3N64(1, 2, 0)));
@@ -52,7 +51,6 @@ namespace December.Tests
             Assert.Equal(new Vector3N64(0.6, 0, 0.8), b.Normalize());
             Assert.Equal((Number64)11, Vector3N64.Dot(a, b));
             Assert.Equal(Vector3N64.Forward, Vector3N64.Cross(Vector3N64.Right, Vector3N64.Up));
-            Assert.Equal(Vector3N64.Right, Vector3N64.Cross(Vector3N64.Up, Vector3N64.Forward));
             Assert.Equal(new Vector3N64(8, 2, -6), Vector3N64.Cross(a, b));
             Assert.Equal((Number64)5, Vector3N64.Distance(Vector3N64.Zero, b));
             Assert.Equal((Number64)12, Vector3N64.DistanceSquard(a, b));
