@@ -78,11 +78,11 @@ namespace December
         }
 
         /// <summary>
-        /// Both operands must be non-null, because fields are read without a check. Elements are
-        /// compared exactly, with no tolerance.
+        /// Null equals only null. Elements are compared exactly, with no tolerance.
         /// </summary>
         public static bool operator ==(MatrixN64 a, MatrixN64 b)
         {
+            if (a is null || b is null) return a is null && b is null;
             return
                 a.M11 == b.M11 &&
                 a.M12 == b.M12 &&

@@ -60,9 +60,9 @@ namespace December
         public MGroup AsGroup => new MGroup(new IMemory[] { R, G, B, A });
 
         /// <summary>
-        /// Both operands must be non-null; channels are compared exactly.
+        /// Channels are compared exactly; null equals only null.
         /// </summary>
-        public static bool operator ==(MColor a, MColor b)=>a.R==b.R&&a.G==b.G&&a.B==b.B&&a.A==b.A;
+        public static bool operator ==(MColor a, MColor b)=>a is null ? b is null : !(b is null)&&a.R==b.R&&a.G==b.G&&a.B==b.B&&a.A==b.A;
         public static bool operator !=(MColor a, MColor b) => !(a == b);
         public override bool Equals(object obj)
         {

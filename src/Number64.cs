@@ -46,9 +46,9 @@ namespace December {
             }
             catch (OverflowException)
             {
-                // Decimal multiplication cannot overflow here, so the clamp brings an out-of-range
-                // value back to the nearest bound.
-                return new Number64(Clamp(A * FixedRate));
+                // The value is beyond long's range, or beyond decimal's once scaled, so its sign
+                // picks the bound.
+                return A > 0 ? MaxValue : MinValue;
             }
             catch { return Zero; }
         }
@@ -56,13 +56,13 @@ namespace December {
         {
             try
             {
-                return new Number64((long)(A * FixedRate));
+                return new Number64(checked((long)Math.Round(A * FixedRate)));
             }
-            catch (OverflowException)
+            catch (OverflowException) when (!double.IsNaN(A))
             {
-                // Doubles too large for decimal throw again inside this handler and are not caught
-                // by the catch-all below.
-                return new Number64(Clamp((decimal)A * FixedRate));
+                // Infinities and values beyond long's range saturate by sign; NaN is left to the
+                // catch-all below and reads as zero.
+                return A > 0 ? MaxValue : MinValue;
             }
             catch { return Zero; }
         }
@@ -225,11 +225,11 @@ namespace December {
 
         public static bool operator ==(Number64 A, Number64 B)
         {
-            return A.InternalData == B.InternalData;
+            return A is null ? B is null : !(B is null) && A.InternalData == B.InternalData;
         }
         public static bool operator !=(Number64 A, Number64 B)
         {
-            return A.InternalData != B.InternalData;
+            return !(A == B);
         }
         public override bool Equals(object obj)
         {

@@ -23,10 +23,10 @@ namespace December {
         public static implicit operator Vector2N64(Vector2 v2) => new Vector2N64((Number64)v2.x, (Number64)v2.y);
 
         /// <summary>
-        /// Operands are dereferenced without a null check, so comparing with null throws.
+        /// Compares component by component; null equals only null.
         /// </summary>
-        public static bool operator == (Vector2N64 nv2a, Vector2N64 nv2b) => nv2a.X == nv2b.X && nv2a.Y == nv2b.Y;
-        public static bool operator != (Vector2N64 nv2a, Vector2N64 nv2b) => nv2a.X != nv2b.X || nv2a.Y != nv2b.Y;
+        public static bool operator == (Vector2N64 nv2a, Vector2N64 nv2b) => nv2a is null ? nv2b is null : !(nv2b is null) && nv2a.X == nv2b.X && nv2a.Y == nv2b.Y;
+        public static bool operator != (Vector2N64 nv2a, Vector2N64 nv2b) => !(nv2a == nv2b);
         public override bool Equals(object obj)
         {
             if (obj is Vector2N64 v2)

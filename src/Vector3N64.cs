@@ -25,14 +25,13 @@ namespace December {
         public static implicit operator Vector3N64(Vector3 v3) => new Vector3N64((Number64)v3.x, (Number64)v3.y, (Number64)v3.z);
 
         /// <summary>
-        /// Compares component by component, and throws when either operand is null.
+        /// Compares component by component; null equals only null.
         /// </summary>
-        public static bool operator == (Vector3N64 nv3a, Vector3N64 nv3b) => nv3a.X == nv3b.X && nv3a.Y == nv3b.Y && nv3a.Z == nv3b.Z;
-        public static bool operator != (Vector3N64 nv3a, Vector3N64 nv3b) => nv3a.X != nv3b.X || nv3a.Y != nv3b.Y || nv3a.Z != nv3b.Z;
+        public static bool operator == (Vector3N64 nv3a, Vector3N64 nv3b) => nv3a is null ? nv3b is null : !(nv3b is null) && nv3a.X == nv3b.X && nv3a.Y == nv3b.Y && nv3a.Z == nv3b.Z;
+        public static bool operator != (Vector3N64 nv3a, Vector3N64 nv3b) => !(nv3a == nv3b);
         public override bool Equals(object obj)
         {
-            // Unlike the equality operator, Equals returns false for null or another type instead
-            // of throwing.
+            // Null or another type is unequal.
             var origin = obj as Vector3N64;
             if(!(origin is null))
             {

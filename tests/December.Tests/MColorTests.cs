@@ -41,7 +41,7 @@ namespace December.Tests
             Color32 color32 = new MColor(255, 0, 51, 7);
             Assert.Equal((1f, 0f, 0.2f, 1f), (color.r, color.g, color.b, color.a));
             Assert.Equal((255, 0, 51, 7), (color32.r, color32.g, color32.b, color32.a));
-            Assert.True(red == new MColor(255, 0, 0, 255) && red != MColor.White);
+            Assert.True(red == new MColor(255, 0, 0, 255) && red != MColor.White && red != null && !(null == red));
             Assert.False(red.Equals(red.AsNumber));
         }
     }

@@ -33,7 +33,7 @@ namespace December.Tests
             Assert.Equal(move, MatrixN64.Transpose(MatrixN64.Transpose(move)));
             Assert.Equal(new Vector3N64(0, 3, 0), scale.GetRow(1));
             Assert.Equal(Vector3N64.Zero, move.GetRow(3));
-            Assert.True(move == (MatrixN64)move.Clone() && move != scale && !move.Equals(move.AsNumber));
+            Assert.True(move == (MatrixN64)move.Clone() && move != scale && move != null && !move.Equals(move.AsNumber));
             Assert.Equal(move.GetHashCode(), move.Clone().GetHashCode());
             Assert.NotEqual(move.GetHashCode(), scale.GetHashCode());
             Assert.False(MatrixN64.Identity().AsBoolean);

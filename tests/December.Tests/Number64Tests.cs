@@ -23,7 +23,7 @@ namespace December.Tests
             Assert.Equal(Number64.Zero, a / 0);
             Assert.Equal(Number64.Zero, a % 0);
             Assert.Equal(Number64.Zero, Number64.DevideInt(a, 0));
-            Assert.True(a > b && b < a && a >= 7.5 && b <= 2 && a != b && a == 7.5m);
+            Assert.True(a > b && b < a && a >= 7.5 && b <= 2 && a != b && a == 7.5m && a != null);
             Assert.True(a.CompareTo(b) > 0 && b.CompareTo(a) < 0 && a.CompareTo((Number64)7.5) == 0);
             Assert.Equal(7, (int)a);
             Assert.Equal(-7L, (long)-a);
@@ -49,6 +49,8 @@ namespace December.Tests
             Assert.Equal(Number64.MaxValue, Number64.MaxValue + 1);
             Assert.Equal(Number64.MinValue, Number64.MinValue - 1);
             Assert.Equal(Number64.MaxValue, (Number64)long.MaxValue);
+            Assert.Equal(Number64.MaxValue, (Number64)1e15);
+            Assert.Equal(Number64.MinValue, Number64.Log(0, 2));
             Assert.Equal(Number64.MinValue, (Number64)(-100000000000000000000m));
             Assert.Equal(Number64.MaxValue, Number64.DevideInt(Number64.MaxValue, 0.5));
             Assert.Equal(Number64.MinValue, Number64.DevideInt(Number64.MaxValue, -0.5));
@@ -99,6 +101,7 @@ namespace December.Tests
             Assert.Equal((Number64)1024, Number64.Pow(2, 10));
             Assert.Equal(Number64.Zero, Number64.Pow(-8, 0.5));
             Assert.Equal((Number64)1.5, Number64.Sqrt(2.25));
+            Assert.Equal((Number64)1.4142m, Number64.Sqrt(2));
             Assert.Equal(Number64.Zero, Number64.Sqrt(-1));
             Assert.Equal((Number64)3, Number64.Log(8, 2));
             Assert.Equal((Number64)0.5, Number64.Sin(30));
@@ -111,7 +114,7 @@ namespace December.Tests
             Assert.Equal((Number64)30, Number64.ASin(0.5));
             Assert.Equal((Number64)60, Number64.ACos(0.5));
             Assert.Equal((Number64)135, Number64.ATan2(1, -1));
-            Assert.Equal((Number64)3.1415926m, Number64.Pi());
+            Assert.Equal((Number64)3.1415927m, Number64.Pi());
             Assert.Equal((Number64)2.7182818m, Number64.E());
         }
 

@@ -25,7 +25,7 @@ namespace December.Tests
             Assert.Equal((Number64)(-2), Vector2N64.Cross(a, b));
             Assert.Equal((Number64)5, Vector2N64.Distance(Vector2N64.Zero, b));
             Assert.Equal((Number64)8, Vector2N64.DistanceSquard(a, b));
-            Assert.True(a == new Vector2N64(1, 2) && a != new Vector2N64(2, 1) && !a.Equals(new Vector3N64(1, 2, 0)));
+            Assert.True(a == new Vector2N64(1, 2) && a != new Vector2N64(2, 1) && a != null && !(null == a) && !a.Equals(new Vector3N64(1, 2, 0)));
             Assert.Equal(a.GetHashCode(), new Vector2N64(1, 2).GetHashCode());
             Assert.NotEqual(a.GetHashCode(), b.GetHashCode());
             Assert.True(Vector2N64.Left + Vector2N64.Right == Vector2N64.Zero && Vector2N64.Up == -Vector2N64.Down);
@@ -54,7 +54,7 @@ namespace December.Tests
             Assert.Equal(new Vector3N64(8, 2, -6), Vector3N64.Cross(a, b));
             Assert.Equal((Number64)5, Vector3N64.Distance(Vector3N64.Zero, b));
             Assert.Equal((Number64)12, Vector3N64.DistanceSquard(a, b));
-            Assert.True(a == new Vector3N64(1, 2, 2) && a != new Vector3N64(2, 2, 1) && !a.Equals(null));
+            Assert.True(a == new Vector3N64(1, 2, 2) && a != new Vector3N64(2, 2, 1) && a != null && !(null == a) && !a.Equals(null));
             Assert.Equal(a.GetHashCode(), new Vector3N64(1, 2, 2).GetHashCode());
             Assert.NotEqual(a.GetHashCode(), b.GetHashCode());
             Assert.True(Vector3N64.Forward == -Vector3N64.Backward && Vector3N64.Left == -Vector3N64.Right && Vector3N64.Up == -Vector3N64.Down);
