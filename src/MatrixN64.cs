@@ -562,10 +562,10 @@ namespace December
             byte[] c = new byte[4];
             for (int i = 0; i < 4; i++)
             {
-                int H = bytes[i];
+                int hash = bytes[i];
                 for (int j = i + 4; j < 128; j += 4)
-                    H ^= bytes[j];
-                c[i] = (byte)H;
+                    hash ^= bytes[j];
+                c[i] = (byte)hash;
             }
             return BitConverter.ToInt32(c, 0);
         }

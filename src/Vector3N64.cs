@@ -32,10 +32,10 @@ namespace December {
         public override bool Equals(object obj)
         {
             // Null or another type is unequal.
-            var origin = obj as Vector3N64;
-            if(!(origin is null))
+            var v3 = obj as Vector3N64;
+            if(!(v3 is null))
             {
-                return X == origin.X && Y == origin.Y && Z == origin.Z;
+                return X == v3.X && Y == v3.Y && Z == v3.Z;
             }
             else return false;
         }
@@ -77,13 +77,13 @@ namespace December {
         public static Vector3N64 Cross(Vector3N64 nv3a, Vector3N64 nv3b) => new Vector3N64(nv3a.Y * nv3b.Z - nv3b.Y * nv3a.Z, nv3a.Z * nv3b.X - nv3b.Z * nv3a.X, nv3a.X * nv3b.Y - nv3b.X * nv3a.Y);
         public static Number64 Distance(Vector3N64 nv3a, Vector3N64 nv3b)
         {
-            var nv2 = nv3a - nv3b;
-            return nv2.Length();
+            var nv3 = nv3a - nv3b;
+            return nv3.Length();
         }
         public static Number64 DistanceSquard(Vector3N64 nv3a, Vector3N64 nv3b)
         {
-            var nv2 = nv3a - nv3b;
-            return nv2.LengthSquard();
+            var nv3 = nv3a - nv3b;
+            return nv3.LengthSquard();
         }
         public static Vector3N64 Zero => new Vector3N64(0, 0, 0);
         public static Vector3N64 Left => new Vector3N64(-1, 0, 0);
