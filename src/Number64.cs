@@ -17,8 +17,8 @@ namespace December {
         /// Bounds sit just inside long's range so clamped results stay distinct from the raw
         /// extremes.
         /// </summary>
-        public static Number64 MinValue => new Number64(-9223372036850000000L);
-        public static Number64 MaxValue => new Number64(9223372036850000000L);
+        public static Number64 MinValue => new Number64(MinInternal);
+        public static Number64 MaxValue => new Number64(MaxInternal);
         private static long MinInternal => -9223372036850000000L;
         private static long MaxInternal => 9223372036850000000L;
         public static Number64 Epsilon => new Number64(1);
@@ -381,7 +381,7 @@ namespace December {
             var m = A % 180;
             // At odd multiples of 90 degrees the tangent is undefined; zero is returned instead of
             // a huge value.
-            return (m == 90 || m == -90) ? (Number64)0.0 : (Number64)Math.Round(Math.Tan((double)A * Math.PI / 180.0), 5);
+            return (m == 90 || m == -90) ? Zero : (Number64)Math.Round(Math.Tan((double)A * Math.PI / 180.0), 5);
         }
         /// <summary>
         /// Results are in degrees rounded to 3 decimals; inputs outside -1..1 produce NaN.
@@ -410,7 +410,7 @@ namespace December {
         {
             // A random value in the range 0 to A, since Unity's Random.value is taken between 0
             // and 1 inclusive.
-            return (Number64)(double)UnityEngine.Random.value * A;
+            return (Number64)UnityEngine.Random.value * A;
         }
         public static Number64 RndInt(Number64 A)
         {
