@@ -484,7 +484,7 @@ namespace December
         {
             Vector3N64 f = GetRow(2);
             Vector3N64 u = GetRow(1);
-            Quaternion q = Quaternion.LookRotation((Vector3)f, (Vector3)u);
+            Quaternion q = Quaternion.LookRotation(f, u);
             return q;
         }
 
@@ -510,9 +510,9 @@ namespace December
             Vector3N64 t = ExtractTranslate();
             Quaternion q = ExtractRotation();
             Vector3N64 s = ExtractScaling();
-            tr.localPosition = (Vector3)t;
+            tr.localPosition = t;
             tr.localRotation = q;
-            tr.localScale = (Vector3)s;
+            tr.localScale = s;
         }
 
         public override string ToString() => $"(变换矩阵)[{M11}, {M12}, {M13}, {M14} | {M21}, {M22}, {M23}, {M24} | {M31}, {M32}, {M33}, {M34} | {M41}, {M42}, {M43}, {M44}]";

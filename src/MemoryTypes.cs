@@ -52,7 +52,7 @@ namespace December
         /// layout.
         /// </summary>
         public Number64 AsNumber => ((int)R << 24) | ((int)G << 16) | ((int)B << 8) | ((int)A);
-        public string AsString => $"({R.AsNumber},{G.AsNumber},{B.AsNumber},{A.AsNumber})";
+        public string AsString => $"({R},{G},{B},{A})";
         /// <summary>
         /// A colour always reads as false.
         /// </summary>
@@ -71,13 +71,13 @@ namespace December
             else
                 return false;
         }
-        public override string ToString() => $"(c)({R.AsNumber},{G.AsNumber},{B.AsNumber},{A.AsNumber})";
+        public override string ToString() => $"(c)({R},{G},{B},{A})";
         /// <summary>
         /// Goes through Color32, so each channel is divided by 255 after its fractional part is
         /// truncated.
         /// </summary>
-        public static implicit operator UnityEngine.Color(MColor m) => new UnityEngine.Color32((byte)(int)m.R.AsNumber, (byte)(int)m.G.AsNumber, (byte)(int)m.B.AsNumber, (byte)(int)m.A.AsNumber);
-        public static implicit operator UnityEngine.Color32(MColor m) => new UnityEngine.Color32((byte)(int)m.R.AsNumber, (byte)(int)m.G.AsNumber, (byte)(int)m.B.AsNumber, (byte)(int)m.A.AsNumber);
+        public static implicit operator UnityEngine.Color(MColor m) => new UnityEngine.Color32((byte)(int)m.R, (byte)(int)m.G, (byte)(int)m.B, (byte)(int)m.A);
+        public static implicit operator UnityEngine.Color32(MColor m) => new UnityEngine.Color32((byte)(int)m.R, (byte)(int)m.G, (byte)(int)m.B, (byte)(int)m.A);
         /// <summary>
         /// Unity channels are scaled from 0..1 to 0..255. The clamping constructor caps anything
         /// above 1 at 255 and anything below 0 at 0.
@@ -111,7 +111,7 @@ namespace December
         public static MColor FromHsva(Number64 h, Number64 s, Number64 v, Number64 a)
         {
             UnityEngine.Color32 c = UnityEngine.Color.HSVToRGB((float)h / 240f, (float)s / 240f, (float)v / 240f);
-            return new MColor((Number64)(int)c.r, (Number64)(int)c.g, (Number64)(int)c.b, a);
+            return new MColor(c.r, c.g, c.b, a);
         }
         /// <summary>
         /// Missing items default to 0 for R, G and B and to 255 for A, so an empty group is opaque
@@ -294,7 +294,7 @@ namespace December
         /// XOR ignores order, and an empty group hashes to 0. A group holding the same item twice
         /// also hashes to 0.
         /// </summary>
-        public override int GetHashCode() => MTL.Aggregate(0, (hash, i) => hash = hash ^ i.GetHashCode());
+        public override int GetHashCode() => MTL.Aggregate(0, (hash, i) => hash ^ i.GetHashCode());
         public virtual string Serialize() => "(g)";
         public override string ToString()
         {

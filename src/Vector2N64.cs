@@ -12,15 +12,15 @@ namespace December {
         /// Reading casts the stored element back through AsNumber, so a non-numeric entry reads as
         /// its number form.
         /// </summary>
-        public Number64 X { get => this[(Number64)0].AsNumber; set => this[(Number64)0] = value; }
-        public Number64 Y { get => this[(Number64)1].AsNumber; set => this[(Number64)1] = value; }
+        public Number64 X { get => this[0].AsNumber; set => this[0] = value; }
+        public Number64 Y { get => this[1].AsNumber; set => this[1] = value; }
         public Vector2N64(Number64 vx, Number64 vy)
         {
             MTL.Add(vx);
             MTL.Add(vy);
         }
-        public static implicit operator Vector2(Vector2N64 nv2) => new Vector2((float)nv2.X, (float)nv2.Y);
-        public static implicit operator Vector2N64(Vector2 v2) => new Vector2N64((Number64)v2.x, (Number64)v2.y);
+        public static implicit operator Vector2(Vector2N64 nv2) => new Vector2(nv2.X, nv2.Y);
+        public static implicit operator Vector2N64(Vector2 v2) => new Vector2N64(v2.x, v2.y);
 
         /// <summary>
         /// Compares component by component; null equals only null.
@@ -62,7 +62,7 @@ namespace December {
         /// Both coordinates are squared before the root, so the length saturates once the squared
         /// sum passes about 922337203685, well before either coordinate overflows.
         /// </summary>
-        public Number64 Length() => Number64.Pow(X * X + Y * Y,(Number64)0.5);
+        public Number64 Length() => Number64.Pow(X * X + Y * Y,0.5);
         public Number64 LengthSquard() => X * X + Y * Y;
         /// <summary>
         /// A zero vector normalizes to zero, because division by zero yields zero.

@@ -12,17 +12,17 @@ namespace December {
         /// Each getter re-reads the group entry, so a setter call from elsewhere is visible at
         /// once.
         /// </summary>
-        public Number64 X { get=>this[(Number64)0].AsNumber; set=>this[(Number64)0] = value; }
-        public Number64 Y { get=>this[(Number64)1].AsNumber; set=>this[(Number64)1] = value; }
-        public Number64 Z { get=>this[(Number64)2].AsNumber; set=>this[(Number64)2] = value; }
+        public Number64 X { get=>this[0].AsNumber; set=>this[0] = value; }
+        public Number64 Y { get=>this[1].AsNumber; set=>this[1] = value; }
+        public Number64 Z { get=>this[2].AsNumber; set=>this[2] = value; }
         public Vector3N64(Number64 vx, Number64 vy, Number64 vz)
         {
             MTL.Add(vx);
             MTL.Add(vy);
             MTL.Add(vz);
         }
-        public static implicit operator Vector3(Vector3N64 nv3) => new Vector3((float)nv3.X, (float)nv3.Y, (float)nv3.Z);
-        public static implicit operator Vector3N64(Vector3 v3) => new Vector3N64((Number64)v3.x, (Number64)v3.y, (Number64)v3.z);
+        public static implicit operator Vector3(Vector3N64 nv3) => new Vector3(nv3.X, nv3.Y, nv3.Z);
+        public static implicit operator Vector3N64(Vector3 v3) => new Vector3N64(v3.x, v3.y, v3.z);
 
         /// <summary>
         /// Compares component by component; null equals only null.
