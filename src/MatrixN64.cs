@@ -33,7 +33,7 @@ namespace December
         /// </summary>
         public static explicit operator MatrixN64(UnityEngine.Matrix4x4 m)
         {
-            MatrixN64 m64 = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = m.m00,
                 M12 = m.m10,
@@ -52,7 +52,6 @@ namespace December
                 M43 = m.m23,
                 M44 = m.m33
             };
-            return m64;
         }
 
         public Number64[,] ToArray()
@@ -130,7 +129,7 @@ namespace December
         /// </summary>
         public static explicit operator UnityEngine.Matrix4x4(MatrixN64 mn64)
         {
-            UnityEngine.Matrix4x4 m = new UnityEngine.Matrix4x4()
+            return new UnityEngine.Matrix4x4()
             {
                 m00 = mn64.M11,
                 m10 = mn64.M12,
@@ -149,12 +148,11 @@ namespace December
                 m23 = mn64.M43,
                 m33 = mn64.M44
             };
-            return m;
         }
 
         public static MatrixN64 Identity()
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = 1,
                 M12 = 0,
@@ -173,7 +171,6 @@ namespace December
                 M43 = 0,
                 M44 = 1,
             };
-            return mat;
         }
 
         /// <summary>
@@ -182,7 +179,7 @@ namespace December
         /// </summary>
         public static MatrixN64 Translate(Vector3N64 v)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = 1,
                 M12 = 0,
@@ -201,7 +198,6 @@ namespace December
                 M43 = v.Z,
                 M44 = 1,
             };
-            return mat;
         }
 
         /// <summary>
@@ -210,7 +206,7 @@ namespace December
         /// </summary>
         public static MatrixN64 RotationX(Number64 degree)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = 1,
                 M12 = 0,
@@ -229,7 +225,6 @@ namespace December
                 M43 = 0,
                 M44 = 1
             };
-            return mat;
         }
 
         /// <summary>
@@ -237,7 +232,7 @@ namespace December
         /// </summary>
         public static MatrixN64 RotationY(Number64 degree)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = Number64.Cos(degree),
                 M12 = 0,
@@ -256,7 +251,6 @@ namespace December
                 M43 = 0,
                 M44 = 1
             };
-            return mat;
         }
 
         /// <summary>
@@ -264,7 +258,7 @@ namespace December
         /// </summary>
         public static MatrixN64 RotationZ(Number64 degree)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = Number64.Cos(degree),
                 M12 = Number64.Sin(degree),
@@ -283,7 +277,6 @@ namespace December
                 M43 = 0,
                 M44 = 1
             };
-            return mat;
         }
 
         /// <summary>
@@ -292,7 +285,7 @@ namespace December
         /// </summary>
         public static MatrixN64 RotationAxis(Vector3N64 axis, Number64 degree)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = axis.X * axis.X * (1 - Number64.Cos(degree)) + Number64.Cos(degree),
                 M12 = axis.X * axis.Y * (1 - Number64.Cos(degree)) + axis.Z * Number64.Sin(degree),
@@ -311,7 +304,6 @@ namespace December
                 M43 = 0,
                 M44 = 1
             };
-            return mat;
         }
 
         /// <summary>
@@ -320,7 +312,7 @@ namespace December
         /// </summary>
         public static MatrixN64 Scaling(Vector3N64 v)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = v.X,
                 M12 = 0,
@@ -339,7 +331,6 @@ namespace December
                 M43 = 0,
                 M44 = 1
             };
-            return mat;
         }
 
         /// <summary>
@@ -349,7 +340,7 @@ namespace December
         /// </summary>
         public static MatrixN64 Mirror(Vector3N64 n)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = 1 - 2 * n.X * n.X,
                 M12 = -2 * n.X * n.Y,
@@ -368,7 +359,6 @@ namespace December
                 M43 = 0,
                 M44 = 1,
             };
-            return mat;
         }
 
         /// <summary>
@@ -376,7 +366,7 @@ namespace December
         /// </summary>
         public static MatrixN64 Transpose(MatrixN64 m)
         {
-            MatrixN64 mat = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = m.M11,
                 M12 = m.M21,
@@ -395,7 +385,6 @@ namespace December
                 M43 = m.M34,
                 M44 = m.M44,
             };
-            return mat;
         }
 
         /// <summary>
@@ -419,7 +408,7 @@ namespace December
         /// </summary>
         public static MatrixN64 Cross(MatrixN64 ma, MatrixN64 mb)
         {
-            MatrixN64 m = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = ma.M11 * mb.M11 + ma.M12 * mb.M21 + ma.M13 * mb.M31 + ma.M14 * mb.M41,
                 M12 = ma.M11 * mb.M12 + ma.M12 * mb.M22 + ma.M13 * mb.M32 + ma.M14 * mb.M42,
@@ -441,7 +430,6 @@ namespace December
                 M43 = ma.M41 * mb.M13 + ma.M42 * mb.M23 + ma.M43 * mb.M33 + ma.M44 * mb.M43,
                 M44 = ma.M41 * mb.M14 + ma.M42 * mb.M24 + ma.M43 * mb.M34 + ma.M44 * mb.M44,
             };
-            return m;
         }
 
         /// <summary>
@@ -450,11 +438,10 @@ namespace December
         /// </summary>
         public static Vector3N64 Cross(Vector3N64 v, MatrixN64 m)
         {
-            Vector3N64 vo = new Vector3N64(
+            return new Vector3N64(
                 v.X * m.M11 + v.Y * m.M21 + v.Z * m.M31 + m.M41,
                 v.X * m.M12 + v.Y * m.M22 + v.Z * m.M32 + m.M42,
                 v.X * m.M13 + v.Y * m.M23 + v.Z * m.M33 + m.M43);
-            return vo;
         }
 
         /// <summary>
@@ -463,11 +450,10 @@ namespace December
         /// </summary>
         public static Vector3N64 CrossCoordinate(Vector3N64 v, MatrixN64 m)
         {
-            Vector3N64 vo = new Vector3N64(
+            return new Vector3N64(
                 v.X * m.M11 + v.Y * m.M21 + v.Z * m.M31,
                 v.X * m.M12 + v.Y * m.M22 + v.Z * m.M32,
                 v.X * m.M13 + v.Y * m.M23 + v.Z * m.M33);
-            return vo;
         }
 
         public Vector3N64 ExtractTranslate()
@@ -484,8 +470,7 @@ namespace December
         {
             Vector3N64 f = GetRow(2);
             Vector3N64 u = GetRow(1);
-            Quaternion q = Quaternion.LookRotation(f, u);
-            return q;
+            return Quaternion.LookRotation(f, u);
         }
 
         /// <summary>
@@ -494,11 +479,10 @@ namespace December
         /// </summary>
         public Vector3N64 ExtractScaling()
         {
-            Vector3N64 s = new Vector3N64(
+            return new Vector3N64(
                     GetRow(0).Length(),
                     GetRow(1).Length(),
                     GetRow(2).Length());
-            return s;
         }
 
         /// <summary>
@@ -584,7 +568,7 @@ namespace December
         public static MatrixN64 Deserialize(string data)
         {
             string[] d = data.Split(',');
-            MatrixN64 m = new MatrixN64()
+            return new MatrixN64()
             {
                 M11 = Number64.Parse(d[0]),
                 M12 = Number64.Parse(d[1]),
@@ -603,7 +587,6 @@ namespace December
                 M43 = Number64.Parse(d[14]),
                 M44 = Number64.Parse(d[15])
             };
-            return m;
         }
 
         public IMemory Clone()
