@@ -206,7 +206,7 @@ namespace December
     /// </summary>
     public class MEmpty : IMemory
     {
-        public Number64 AsNumber => new Number64(0);
+        public Number64 AsNumber => Number64.Zero;
         public string AsString => "";
         public bool AsBoolean => false;
         public MGroup AsGroup => new MGroup();

@@ -334,7 +334,7 @@ namespace December {
         {
             try
             {
-                double result = Math.Pow((double)A, (double)B);
+                double result = Math.Pow(A, B);
                 if (result > MaxInternal / FixedRate) return MaxValue;
                 else if (result < MinInternal / FixedRate) return MinValue;
                 else return Math.Round(result, 4);
@@ -353,7 +353,7 @@ namespace December {
             try
             {
                 // Negative input gives NaN; converting NaN throws and is caught, returning zero.
-                return Math.Round(Math.Sqrt((double)A), 4);
+                return Math.Round(Math.Sqrt(A), 4);
             }
             catch (Exception)
             {
@@ -362,7 +362,7 @@ namespace December {
         }
         public static Number64 Log(Number64 A, Number64 B)
         {
-            return Math.Log((double)A, (double)B);
+            return Math.Log(A, B);
         }
         /// <summary>
         /// Trig functions take and return degrees, rounded to 5 decimals so sin(180) reads exactly
@@ -388,15 +388,15 @@ namespace December {
         /// </summary>
         public static Number64 ASin(Number64 A)
         {
-            return Math.Round(Math.Asin((double)A) / Math.PI * 180.0, 3);
+            return Math.Round(Math.Asin(A) / Math.PI * 180.0, 3);
         }
         public static Number64 ACos(Number64 A)
         {
-            return Math.Round(Math.Acos((double)A) / Math.PI * 180.0, 3);
+            return Math.Round(Math.Acos(A) / Math.PI * 180.0, 3);
         }
         public static Number64 ATan2(Number64 A, Number64 B)
         {
-            return Math.Round(Math.Atan2((double)A, (double)B) / Math.PI * 180.0, 3);
+            return Math.Round(Math.Atan2(A, B) / Math.PI * 180.0, 3);
         }
         public static Number64 Pi()
         {
@@ -424,8 +424,7 @@ namespace December {
             // Trailing bytes that do not fill a full 8-byte word are dropped.
             for(int i=0;i<Buffer.Length-7;i+=8)
             {
-                var e = new Number64(BitConverter.ToInt64(Buffer, i));
-                t.Add(e);
+                t.Add(new Number64(BitConverter.ToInt64(Buffer, i)));
             }
             return t.ToArray();
         }
